@@ -1,0 +1,56 @@
+using System;
+using System.Diagnostics;
+
+namespace IterativeMCScheduling
+{
+	class MainClass
+	{
+		public static void Main(string[] args)
+		{
+			String indir = "C:/Users/user/Workspace/MCTests/HeuristicSet2/";
+
+			MeasureDirectory(indir);
+	        
+	        Console.ReadKey();
+		}
+		
+		public static void MeasureFile(String indir, String filename) {
+			Measure m = new Measure();
+			m.measureFile(indir, filename);
+			
+			Console.WriteLine(m.ToLatex());
+		}
+		
+		public static void MeasureDirectory(String indir) {
+		  MeasureDir m = new MeasureDir();
+	      m.MeasureDirectory(indir);
+	      Console.WriteLine(m.ToLatex());
+	      
+				String name = "IRSFWB1p2";
+				String dir = "C:/Users/user/Workspace/";
+				
+	      m.LatexTableToFile(dir, name + ".txt");
+	      m.LatexInputToFile(dir, name + "Input.txt");
+	      m.TimeAndCToFile(dir, name + "timeAndC.txt");
+		}
+		
+		public static void ExportToGraphviz(String inDir, String filename)
+		{
+			IterativeMCScheduling.IMCScheduling scheduling = new IMCScheduling();
+			scheduling.load(inDir + filename + ".in");
+			
+			GraphvizWritter gw = new GraphvizWritter();
+			gw.write(inDir + filename + ".gvz", scheduling);
+		}
+		
+		public static void DotToPNG(String dir, String filename)
+		{
+
+			// The path is taken only from filename. dir is not used.
+			String cmd_afg = "-Tpng \"" + filename + ".gvz\" -o \"" + filename + ".png\"";
+    		Process.Start("dot", cmd_afg);
+
+		}
+
+	}
+}
