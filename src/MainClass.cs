@@ -7,9 +7,9 @@ namespace IterativeMCScheduling
 	{
 		public static void Main(string[] args)
 		{
-			String indir = "C:/Users/user/Workspace/MCTests/HeuristicSet2/";
+			String indir = args.Length > 0 ? args[0] : "C:/Users/user/Workspace/MCTests/HeuristicSet2/";
 
-			MeasureDirectory(indir);
+			MeasureDirectory(indir, args.Length > 1 ? args[1] : "C:/Users/user/Workspace/");
 	        
 	        Console.ReadKey();
 		}
@@ -21,13 +21,12 @@ namespace IterativeMCScheduling
 			Console.WriteLine(m.ToLatex());
 		}
 		
-		public static void MeasureDirectory(String indir) {
+		public static void MeasureDirectory(String indir, String dir) {
 		  MeasureDir m = new MeasureDir();
 	      m.MeasureDirectory(indir);
 	      Console.WriteLine(m.ToLatex());
 	      
 				String name = "IRSFWB1p2";
-				String dir = "C:/Users/user/Workspace/";
 				
 	      m.LatexTableToFile(dir, name + ".txt");
 	      m.LatexInputToFile(dir, name + "Input.txt");
