@@ -29,7 +29,7 @@ namespace IterativeMCScheduling
 			{
 				bool anyChange = false;
 
-				for (int source = 0; source < plan.n; source++) 
+				for (int source = 0; source < plan.n + 1; source++) 
 				{
 					// Only tasks whose start changed since the last round propagate further. This
 					// avoids rescanning unchanged sources.
