@@ -11,12 +11,21 @@ namespace IterativeMCScheduling
 		}
 
 		/// <summary>
-		/// Opens the file and leaves it empty. appendTC is never called here.
+		/// Writes the temporal constraints that were loaded as a DOT digraph, one edge each.
 		/// </summary>
 		public void write(String filename, IMCScheduling data)
 		{
+			StringBuilder sb = new StringBuilder();
+			sb.AppendLine("digraph TC {");
+			for (int i = 0; i < data.n + 2; i++)
+				for (int j = 0; j < data.n + 2; j++)
+					if (i != j && data.adjency[i, j] != FloydWarshallLongestPaths.NO_EDGE)
+						appendTC(new TempCon(data.tasks[i], data.tasks[j], data.adjency[i, j]), sb);
+			sb.AppendLine("}");
+
 			using (StreamWriter writer = new StreamWriter(filename)) 
 			{
+				writer.Write(sb.ToString());
 			}
 		}
 

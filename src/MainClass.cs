@@ -45,8 +45,7 @@ namespace IterativeMCScheduling
 		public static void DotToPNG(String dir, String filename)
 		{
 
-			// The path is taken only from filename. dir is not used.
-			String cmd_afg = "-Tpng \"" + filename + ".gvz\" -o \"" + filename + ".png\"";
+			String cmd_afg = "-Tpng \"" + dir + filename + ".gvz\" -o \"" + dir + filename + ".png\"";
     		Process.Start("dot", cmd_afg);
 
 		}
