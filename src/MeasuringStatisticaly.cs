@@ -65,19 +65,20 @@ namespace IterativeMCScheduling
             
             unsolved = nUnsolved / (double) nMeasures;
 
-            ToString();
+            Console.WriteLine(ToString());
         }
 
         /// <summary>
-        /// This hides object.ToString. The text has no line break after nMeasures.
+        /// This hides object.ToString.
         /// </summary>
         public String ToString()
         {
             StringBuilder sb = new StringBuilder();
 
-            sb.Append("nMeasures: " + nMeasures);
+            sb.AppendLine("nMeasures: " + nMeasures);
             sb.AppendLine("bull succ: " + bulldozingSucc);
             sb.AppendLine("bull unsucc" + bulldozingUnSucc);
+            sb.AppendLine("unsolved: " + unsolved);
             
         	return sb.ToString();
         }
