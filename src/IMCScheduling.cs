@@ -58,8 +58,7 @@ namespace IterativeMCScheduling
 			if (longestPaths() == CycleTestEnum.CYCLE)
 				return NullPlan.GetInstance();
 
-			IPlan pl = Schedule();		
-	        return pl;
+			return Schedule();
 		}
 
 		public void computeModifTCValue() {
@@ -72,9 +71,7 @@ namespace IterativeMCScheduling
 			D = new int[n + 2, n + 2];
 			Array.Copy(adjency, D, adjency.Length);
 			
-			CycleTestEnum cycleTest = FloydWarshallLongestPaths.ComputeLongestPaths(D);
-					
-			return cycleTest;
+			return FloydWarshallLongestPaths.ComputeLongestPaths(D);
 		}
 
 		/// <summary>

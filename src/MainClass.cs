@@ -35,7 +35,7 @@ namespace IterativeMCScheduling
 		
 		public static void ExportToGraphviz(String inDir, String filename)
 		{
-			IterativeMCScheduling.IMCScheduling scheduling = new IMCScheduling();
+			IMCScheduling scheduling = new IMCScheduling();
 			scheduling.load(inDir + filename + ".in");
 			
 			GraphvizWritter gw = new GraphvizWritter();

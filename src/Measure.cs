@@ -153,8 +153,7 @@ namespace IterativeMCScheduling
 		/// </summary>
 		private String runtime()
 		{
-	   		int aa = (int) runningTime.TotalMilliseconds;
-	   		return (aa/1/1000.0).ToString();
+	   		return ((int) runningTime.TotalMilliseconds / 1000.0).ToString();
 		}
     }
 }

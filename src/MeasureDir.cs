@@ -23,8 +23,7 @@ namespace IterativeMCScheduling
 			for (int i = 0; i < measures.Length; i++)
 			{
 				measures[i] = new Measure();
-				String filename = files[i];
-				measures[i].measureFile(inDir, filename);
+				measures[i].measureFile(inDir, files[i]);
 			}
 		}
 		

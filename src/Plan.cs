@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using System.Collections.Generic;
 
 using Priority_Queue;
@@ -119,11 +118,10 @@ namespace IterativeMCScheduling
 		{
 			int esc = EscTC(task);
 			
-			int lft = ls[task.id];
 			LinkedListNode<Task> nextNode;
 			
 			
-			if (findPlace(task, esc, lft, out esc, out nextNode))
+			if (findPlace(task, esc, ls[task.id], out esc, out nextNode))
 			{				
 				place(task, nextNode, esc);
 				removeTCConflictTasks(task);
@@ -158,7 +156,7 @@ namespace IterativeMCScheduling
                 predNode = node.Previous;
 
 
-			while ((predNode != null))
+			while (predNode != null)
 			{
 				Task predecessor = predNode.Value;
 				
@@ -465,11 +463,7 @@ namespace IterativeMCScheduling
         
         public override String ToString()
         {
-        	StringBuilder sb = new StringBuilder();
-        
-        	sb.Append(C);        
-        
-        	return sb.ToString();
+        	return C.ToString();
         }
         
 	}

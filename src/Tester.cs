@@ -103,8 +103,7 @@ namespace IterativeMCScheduling
             }
 
             // Any other first line must parse as an integer, and an empty file gives 0.
-            Solution solution = new Solution(Convert.ToInt32(str));
-            return solution;
+            return new Solution(Convert.ToInt32(str));
         }
     }
 }
