@@ -168,7 +168,7 @@ namespace IterativeMCScheduling
         {
             // Holds the load per processor and per criticality level. Tasks are added in order of
             // earliest start, each starting no earlier than its head D[0,id].
-            int[,] a = new int[m, maxCrit];
+            int[,] load = new int[m, maxCrit];
             
 			Task[] taskArray = (Task[]) tasks.Clone();
 
@@ -180,11 +180,11 @@ namespace IterativeMCScheduling
 				Task task = taskArray[i];
 				
 				for(int j = 0; j < task.criticality; j++)
-                    a[task.processor - 1, j] = Math.Max(a[task.processor - 1, j],
+                    load[task.processor - 1, j] = Math.Max(load[task.processor - 1, j],
                         D[0,task.id]) + task.p[j];
 			}
 
-            return FindMax(a);
+            return FindMax(load);
         }
         
         /// <summary>
@@ -229,14 +229,14 @@ namespace IterativeMCScheduling
 			{ // Read
 			
 				String line;
-				String[] pom;
+				String[] fields;
 			
                 // Get the number of tasks & processors.
                 line = sr.ReadLine();
-				pom = line.Split(delimiterChars);
-				n = Convert.ToInt32(pom[0]);
-				m = Convert.ToInt32(pom[1]);
-				maxCrit = Convert.ToInt32(pom[2]);
+				fields = line.Split(delimiterChars);
+				n = Convert.ToInt32(fields[0]);
+				m = Convert.ToInt32(fields[1]);
+				maxCrit = Convert.ToInt32(fields[2]);
 				
 				tasks = new Task[n + 2];
 				initTasks();
@@ -249,13 +249,13 @@ namespace IterativeMCScheduling
 	            int i;
 				for (i = 0; i < n + 2; i++) {
 					line = sr.ReadLine();
-					pom = line.Split(delimiterChars);
+					fields = line.Split(delimiterChars);
 
-					int outEdges = Convert.ToInt32(pom[1]);
+					int outEdges = Convert.ToInt32(fields[1]);
 					
 					for (int j = 0; j < outEdges; j++) {
-						int t2 = Convert.ToInt32(pom[2 + 2 * j]);						
-						int value = Convert.ToInt32(pom[2 + 2 * j + 1]);		
+						int t2 = Convert.ToInt32(fields[2 + 2 * j]);						
+						int value = Convert.ToInt32(fields[2 + 2 * j + 1]);		
 
 						// A repeated destination on the same line overwrites the earlier value.
 						adjency[i, t2] = value;	
@@ -271,15 +271,15 @@ namespace IterativeMCScheduling
 					Task source = tasks[i];
 
 					line = sr.ReadLine();
-					pom = line.Split(delimiterChars);
+					fields = line.Split(delimiterChars);
 							
-					source.processor = Convert.ToInt32(pom[1]);
-					source.criticality = Convert.ToInt32(pom[2]);
+					source.processor = Convert.ToInt32(fields[1]);
+					source.criticality = Convert.ToInt32(fields[2]);
 					
 					source.p = new int[source.criticality];
 					
 					for (int j = 0; j < source.criticality; j++) {
-						source.p[j] = Convert.ToInt32(pom[3 + j]);
+						source.p[j] = Convert.ToInt32(fields[3 + j]);
 					}
 				} // Reading Done
 			}

@@ -45,8 +45,8 @@ namespace IterativeMCScheduling
 		public static void DotToPNG(String dir, String filename)
 		{
 
-			String cmd_afg = "-Tpng \"" + dir + filename + ".gvz\" -o \"" + dir + filename + ".png\"";
-    		Process.Start("dot", cmd_afg);
+			String arguments = "-Tpng \"" + dir + filename + ".gvz\" -o \"" + dir + filename + ".png\"";
+    		Process.Start("dot", arguments);
 
 		}
 

@@ -341,10 +341,10 @@ namespace IterativeMCScheduling
 			if (next != null)
 			{
 
-				LinkedListNode<Task> predecessorNode = next;
+				LinkedListNode<Task> successorNode = next;
 				int filledTo = start[task.id];
 							
-				Task predecessor = predecessorNode.Value;
+				Task successor = successorNode.Value;
 				LinkedListNode<Task> nextNode;
 
 
@@ -354,16 +354,16 @@ namespace IterativeMCScheduling
 				int endTime = filledTo + task.p[task.criticality - 1];
 				while (filledTo < endTime)
 				{
-					nextNode = predecessorNode.Next;
-					if (conflict(task, predecessor))
-						remove(predecessorNode);
+					nextNode = successorNode.Next;
+					if (conflict(task, successor))
+						remove(successorNode);
 					
 					if (nextNode == null)
 						break;
 						
-					predecessorNode = nextNode;
-					predecessor = predecessorNode.Value;
-					filledTo = start[predecessor.id];
+					successorNode = nextNode;
+					successor = successorNode.Value;
+					filledTo = start[successor.id];
 				}
 			}
 
@@ -377,8 +377,8 @@ namespace IterativeMCScheduling
 		void removeTCConflictTasks(Task task) {
 			for (int i = 0; i < n + 1; i++) {
 				if (start[i] != -1) {
-					int y = start[task.id] + D[task.id, i];
-					if(y > start[i])
+					int minStart = start[task.id] + D[task.id, i];
+					if(minStart > start[i])
 						remove(tasks[i]);
 				}
 
@@ -386,8 +386,8 @@ namespace IterativeMCScheduling
 						
 			for (int i = 0; i < n + 1; i++) {
 				if (start[i] != -1) {					
-					int y = start[i] + D[i, task.id];
-					if(y > start[task.id])
+					int minStart = start[i] + D[i, task.id];
+					if(minStart > start[task.id])
 						remove(tasks[i]);
 				}
 			}
