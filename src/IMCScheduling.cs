@@ -181,7 +181,7 @@ namespace IterativeMCScheduling
 				
 				for(int j = 0; j < task.criticality; j++)
                     load[task.processor - 1, j] = Math.Max(load[task.processor - 1, j],
-                        D[0,task.id]) + task.p[j];
+                        D[START_TASK,task.id]) + task.p[j];
 			}
 
             return FindMax(load);
